@@ -1,0 +1,68 @@
+using System;
+using System.Data;
+using PTLSystems.DAL;
+using PTLSystems.Log4Net;
+using PTLSystems.Tool.Configs;
+
+namespace PTLSystems.Service.PublicF
+{
+    public class AddressInfo
+    {
+        private readonly string _ServerType;
+        private string sql;
+        private readonly IOprationDAL _oprationDAL;
+        private DataTable _MyDataTable; //初始目的储位datatable 
+        public AddressInfo(string ServerType, IOprationDAL oprationDAL)
+        {
+            _ServerType = ServerType;
+            _oprationDAL = oprationDAL;
+        }
+
+        public DataTable ReadAddressDatatable(string sql)
+        {
+            try
+            {
+                var dataTable = _oprationDAL.Getsql(sql);
+                // An empty result comes back as null, so callers must check for null, not for zero
+                // rows.
+                return dataTable.Rows.Count > 0 ? dataTable : null;
+            }
+            catch (Exception ex)
+            {
+                WriteLog.writeLog(@"\AddressSqlLog\", _ServerType, ex.Message);
+                // Only the message is logged; the bare throw passes the exception on with its
+                // stack trace.
+                throw;
+            }
+        }
+        public bool UpdateSql(string sql)
+        {
+            try
+            {     var a = _oprationDAL.UpdateSql(sql);
+                // Zero affected rows still counts as success; only a negative count returns false.
+                return a >= 0;
+            }
+            catch (Exception ex)
+            {
+                WriteLog.writeLog(@"\AddressSqlLog\", _ServerType, ex.Message);
+                throw;
+            }
+        }
+
+
+        public DataTable ReadDatatable(string sql)
+        {
+            try
+            {
+                var dataTable = _oprationDAL.Getsql(sql);
+                // Unlike ReadAddressDatatable, an empty table is returned as is.
+                return dataTable;
+            }
+            catch (Exception ex)
+            {
+                WriteLog.writeLog(@"\AddressSqlLog\", _ServerType, ex.Message);
+                throw;
+            }
+        }
+    }
+}
