@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using PTLSystems.DAL;
-using PTLSystems.Log4Net;
-using PTLSystems.Tool.Configs;
 
 namespace PTLSystems.Service.PublicF
 {

@@ -27,28 +27,28 @@ namespace PTLSystems.Service.PublicF
             {
                 // The file is written to a fixed folder that must already exist. FileMode.Create
                 // overwrites an earlier PDF with the same batchid.
-                PdfWriter.getInstance(document, new FileStream("D:\\DAS\\" + batchid+".pdf", FileMode.Create));
-                document.addTitle("示例演示有限公司");
-                document.addSubject("箱号打印");
-                document.addKeywords("boxcode");
-                document.addCreator("DAS");
-                document.addAuthor("Example Author");
+                PdfWriter.GetInstance(document, new FileStream("D:\\DAS\\" + batchid+".pdf", FileMode.Create));
+                document.AddTitle("示例演示有限公司");
+                document.AddSubject("箱号打印");
+                document.AddKeywords("boxcode");
+                document.AddCreator("DAS");
+                document.AddAuthor("Example Author");
                 document.Open();
                 // Both fonts are loaded from the Windows font folder and are not embedded, so if
-                // either file is missing createFont throws before any page is written.
-                BaseFont bf = BaseFont.createFont("C:\\Windows\\Fonts\\SIMKAI.TTF", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
+                // either file is missing CreateFont throws before any page is written.
+                BaseFont bf = BaseFont.CreateFont("C:\\Windows\\Fonts\\SIMKAI.TTF", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
                 Font fSunText = new Font(bf, 9, Font.BOLD);
                 //初始化条形码字体
                 string word;
                 // The barcode is drawn by a font. The same text is rendered a second time with
                 // this font, so the label prefix is also part of the barcode glyphs.
-                BaseFont baseFont = BaseFont.createFont("C:\\Windows\\Fonts\\C39QRTR.TTF", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
+                BaseFont baseFont = BaseFont.CreateFont("C:\\Windows\\Fonts\\C39QRTR.TTF", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
                 Font font = new Font(baseFont, 26, Font.NORMAL);
                 foreach(string temp in printinfo)
                 {
                     // Each order number gets its own page. An empty list leaves a document with no
                     // content added.
-                    document.newPage();
+                    document.NewPage();
                     word = "订单号：" + temp;
                     document.Add(new Paragraph(word, fSunText));
                     Paragraph paragraph = new Paragraph(word, font);
