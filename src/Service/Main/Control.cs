@@ -344,9 +344,9 @@ namespace PTLSystems.Service.Main
         /// </summary>
         public bool EndWork()
         {
-            // Without Hashcontrol, StartWork never ran and there are no controllers to clear or
-            // close.
-            if (Hashcontrol != null)
+            // Without lightPtl, StartWork never got as far as the controllers, and there are none
+            // to clear or close.
+            if (lightPtl != null)
             {
                 blrec = false;
                 blshow = false;

@@ -1,0 +1,67 @@
+# Shared by test.sh and start.sh: installs what is missing from Debian and starts the stand-ins.
+# Source it from the project root.
+ROOT=$(pwd)
+STARTED_PIDS=""
+MARIADB_STARTED=""
+mkdir -p "$ROOT/data"
+
+install_missing() {
+    local missing=()
+    local pkg
+    for pkg in "$@"; do
+        dpkg -s "$pkg" >/dev/null 2>&1 || missing+=("$pkg")
+    done
+    if [ ${#missing[@]} -gt 0 ]; then
+        apt-get update -qq
+        DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${missing[@]}" >/dev/null
+    fi
+}
+
+port_open() {
+    (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null
+}
+
+wait_port() {
+    local i
+    for i in $(seq 1 60); do
+        port_open "$1" && return 0
+        sleep 1
+    done
+    echo "nothing answers on port $1" >&2
+    return 1
+}
+
+# start_sqlserver DBFILE: the SQL Server stand-in on 127.0.0.1:1433 (SqlLocConnection).
+start_sqlserver() {
+    port_open 1433 && return 0
+    dotnet build -v q -c Release stubs/SqlServer/SqlServer.csproj >/dev/null || return 1
+    dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll 1433 "$1" src/Sql/PTL.sql >"$ROOT/data/sqlserver.log" 2>&1 &
+    STARTED_PIDS="$STARTED_PIDS $!"
+    wait_port 1433
+}
+
+# start_checkserver: the check-result receiver at HttpUrl, 127.0.0.1:8088.
+start_checkserver() {
+    port_open 8088 && return 0
+    dotnet build -v q -c Release stubs/CheckServer/CheckServer.csproj >/dev/null || return 1
+    dotnet stubs/CheckServer/bin/Release/net10.0/CheckServer.dll http://127.0.0.1:8088/lightcheck/ "$ROOT/data/lightcheck.jsonl" >"$ROOT/data/checkserver.log" 2>&1 &
+    STARTED_PIDS="$STARTED_PIDS $!"
+    wait_port 8088
+}
+
+# start_mariadb: MariaDB with the database and user that MySqlLocConnection names.
+start_mariadb() {
+    install_missing mariadb-server
+    if ! port_open 3306; then
+        service mariadb start >/dev/null || return 1
+        MARIADB_STARTED=1
+    fi
+    wait_port 3306 || return 1
+    mysql -uroot -e "CREATE DATABASE IF NOT EXISTS ptl; CREATE USER IF NOT EXISTS 'ptl'@'localhost' IDENTIFIED BY 'ptl'; CREATE USER IF NOT EXISTS 'ptl'@'127.0.0.1' IDENTIFIED BY 'ptl'; GRANT ALL ON ptl.* TO 'ptl'@'localhost'; GRANT ALL ON ptl.* TO 'ptl'@'127.0.0.1'; FLUSH PRIVILEGES;"
+}
+
+stop_started() {
+    [ -n "$STARTED_PIDS" ] && kill $STARTED_PIDS 2>/dev/null
+    [ -n "$MARIADB_STARTED" ] && service mariadb stop >/dev/null
+    return 0
+}
