@@ -5,7 +5,7 @@
 set -u
 cd "$(dirname "$0")"
 . ./services.sh
-install_missing mono-complete xvfb xauth fonts-wqy-microhei
+install_missing mono-complete xvfb xauth fonts-wqy-microhei sqlite3
 start_sqlserver "$ROOT/data/ptl.db" && start_checkserver || exit 1
 dotnet build -v q src/PTLSystems.csproj >/dev/null || exit 1
 cd src/bin/Debug/net48
