@@ -2,7 +2,8 @@
 // calls that PTLSystems makes. No gateway is contacted: each XGate keeps what its added modules
 // show and prints one line per call. Operator events are raised through Pick, Press, Scan and
 // Error, or by lines on standard input: "<ip> pick <address> [quantity] [content]",
-// "<ip> press <address>", "<ip> scan <address> <code>", "<ip> error <address>".
+// "<ip> press <address>", "<ip> scan <address> <code>", "<ip> error <address>". A line goes to the
+// gateway started last for its IP, the one the program uses after another 启动.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -212,7 +213,7 @@ namespace ComposerSDK
                 byte address;
                 if (parts.Length < 3 || !byte.TryParse(parts[2], out address)) continue;
                 XGate gate;
-                lock (gates) gate = gates.FirstOrDefault(g => g.IPAddress == parts[0]);
+                lock (gates) gate = gates.LastOrDefault(g => g.IPAddress == parts[0]);
                 if (gate == null)
                 {
                     Console.WriteLine("XGate " + parts[0] + " is not open");
