@@ -31,22 +31,25 @@ wait_port() {
     return 1
 }
 
+# start_stub NAME PORT ARGS...: builds stubs/NAME and runs it with ARGS unless PORT answers.
+start_stub() {
+    local name=$1 port=$2
+    shift 2
+    port_open "$port" && return 0
+    dotnet build -v q -c Release "stubs/$name/$name.csproj" >/dev/null || return 1
+    dotnet "stubs/$name/bin/Release/net10.0/$name.dll" "$@" >"$ROOT/data/${name,,}.log" 2>&1 &
+    STARTED_PIDS="$STARTED_PIDS $!"
+    wait_port "$port"
+}
+
 # start_sqlserver DBFILE: the SQL Server stand-in on 127.0.0.1:1433 (SqlLocConnection).
 start_sqlserver() {
-    port_open 1433 && return 0
-    dotnet build -v q -c Release stubs/SqlServer/SqlServer.csproj >/dev/null || return 1
-    dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll 1433 "$1" src/Sql/PTL.sql >"$ROOT/data/sqlserver.log" 2>&1 &
-    STARTED_PIDS="$STARTED_PIDS $!"
-    wait_port 1433
+    start_stub SqlServer 1433 1433 "$1" src/Sql/PTL.sql
 }
 
 # start_checkserver: the check-result receiver at HttpUrl, 127.0.0.1:8088.
 start_checkserver() {
-    port_open 8088 && return 0
-    dotnet build -v q -c Release stubs/CheckServer/CheckServer.csproj >/dev/null || return 1
-    dotnet stubs/CheckServer/bin/Release/net10.0/CheckServer.dll http://127.0.0.1:8088/lightcheck/ "$ROOT/data/lightcheck.jsonl" >"$ROOT/data/checkserver.log" 2>&1 &
-    STARTED_PIDS="$STARTED_PIDS $!"
-    wait_port 8088
+    start_stub CheckServer 8088 http://127.0.0.1:8088/lightcheck/ "$ROOT/data/lightcheck.jsonl"
 }
 
 # start_mariadb: MariaDB with the database and user that MySqlLocConnection names.

@@ -323,19 +323,17 @@ namespace SqlServer
 
         static void ColumnMetadata(MemoryStream reply, SqliteDataReader reader)
         {
-            var meta = new MemoryStream();
-            meta.WriteByte(0x81);
-            meta.Write(BitConverter.GetBytes((ushort)reader.FieldCount), 0, 2);
+            reply.WriteByte(0x81);
+            reply.Write(BitConverter.GetBytes((ushort)reader.FieldCount), 0, 2);
             for (int i = 0; i < reader.FieldCount; i++)
             {
-                meta.Write(new byte[] { 0, 0, 0, 0, 0x09, 0x00 }, 0, 6); // user type, flags: nullable, updateable
-                meta.WriteByte(0xE7); // NVARCHAR(4000)
-                meta.Write(BitConverter.GetBytes((ushort)8000), 0, 2);
-                meta.Write(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }, 0, 5);
+                reply.Write(new byte[] { 0, 0, 0, 0, 0x09, 0x00 }, 0, 6); // user type, flags: nullable, updateable
+                reply.WriteByte(0xE7); // NVARCHAR(4000)
+                reply.Write(BitConverter.GetBytes((ushort)8000), 0, 2);
+                reply.Write(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }, 0, 5);
                 byte[] name = BVarChar(reader.GetName(i));
-                meta.Write(name, 0, name.Length);
+                reply.Write(name, 0, name.Length);
             }
-            reply.Write(meta.ToArray(), 0, (int)meta.Length);
         }
 
         static void Row(MemoryStream reply, SqliteDataReader reader)
