@@ -52,7 +52,7 @@ start_checkserver() {
     start_stub CheckServer 8088 http://127.0.0.1:8088/lightcheck/ "$ROOT/data/lightcheck.jsonl"
 }
 
-# start_mariadb: MariaDB with the database and user that MySqlLocConnection names.
+# start_mariadb: MariaDB with the databases and user that MySqlLocConnection and MySqlMidConnection name.
 start_mariadb() {
     install_missing mariadb-server
     if ! port_open 3306; then
@@ -60,7 +60,7 @@ start_mariadb() {
         MARIADB_STARTED=1
     fi
     wait_port 3306 || return 1
-    mysql -uroot -e "CREATE DATABASE IF NOT EXISTS ptl; CREATE USER IF NOT EXISTS 'ptl'@'localhost' IDENTIFIED BY 'ptl'; CREATE USER IF NOT EXISTS 'ptl'@'127.0.0.1' IDENTIFIED BY 'ptl'; GRANT ALL ON ptl.* TO 'ptl'@'localhost'; GRANT ALL ON ptl.* TO 'ptl'@'127.0.0.1'; FLUSH PRIVILEGES;"
+    mysql -uroot -e "CREATE DATABASE IF NOT EXISTS ptl; CREATE DATABASE IF NOT EXISTS ptlmid; CREATE USER IF NOT EXISTS 'ptl'@'localhost' IDENTIFIED BY 'ptl'; CREATE USER IF NOT EXISTS 'ptl'@'127.0.0.1' IDENTIFIED BY 'ptl'; GRANT ALL ON ptl.* TO 'ptl'@'localhost'; GRANT ALL ON ptl.* TO 'ptl'@'127.0.0.1'; GRANT ALL ON ptlmid.* TO 'ptl'@'localhost'; GRANT ALL ON ptlmid.* TO 'ptl'@'127.0.0.1'; FLUSH PRIVILEGES;"
 }
 
 stop_started() {

@@ -32,7 +32,7 @@ namespace PTLSystems.DAL
         {
             TransactionControl trans = new TransactionControl(_ServerType);
             // This table is returned even on failure, so an empty result cannot be told apart from
-            // an error.
+            // an error except in the log, which gets the error's message.
             DataTable dt = new DataTable();
             try
             {
@@ -48,7 +48,7 @@ namespace PTLSystems.DAL
             }
             catch (Exception ex)
             {
-                trans.ConnError("wrong");
+                trans.ConnError(ex.Message);
                 return dt;
             }
             finally

@@ -302,9 +302,9 @@ namespace PTLSystems.DAL
         {
             // outputdata is read outside the try, so a null array throws to the caller.
             outputdatainfo = new string[outputdata.Length];
+            TransactionControl trans = new TransactionControl(_ServerType);
             try
             {
-                TransactionControl trans = new TransactionControl(_ServerType);
                 OracleDataAdapter adapter = new OracleDataAdapter();
                 adapter.SelectCommand = new OracleCommand();
                 adapter.SelectCommand.Connection = trans.MyOracleConnection;
@@ -344,6 +344,10 @@ namespace PTLSystems.DAL
                 // followed by the message.
                 Service.PublicF.WriteLog.writeLog("\\log\\", "Process", inputname.Length + "/" + outputname.Length+"/" +e.Message);
                 return false;
+            }
+            finally
+            {
+                trans.ReleaseOraConnection();
             }
         }
 

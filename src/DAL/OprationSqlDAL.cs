@@ -148,14 +148,11 @@ namespace PTLSystems.DAL
                 for (int i = 0; i < sql.Length; i++)
                 {
                     // Statements run in array order on one command; an empty array commits an
-                    // empty transaction and returns true.
+                    // empty transaction and returns true. A count of -1 only means that the
+                    // statement reports no row count, as DDL does; a failing statement throws and
+                    // the batch is rolled back.
                     com.CommandText = sql[i];
-                    int ret = com.ExecuteNonQuery();
-                    if (ret < 0)
-                    {
-                        con.ConnError("wrong" + sql[i].ToString());
-                        return false;
-                    }
+                    com.ExecuteNonQuery();
                 }
 
                 //提交事务
@@ -231,14 +228,9 @@ namespace PTLSystems.DAL
                 for (int i = 0; i < sql.Length; i++)
                 {
                     // Same order rule as UpdateAllSql: statements run in array order inside one
-                    // transaction.
+                    // transaction, and a count of -1 is no failure.
                     com.CommandText = sql[i];
-                    int ret = com.ExecuteNonQuery();
-                    if (ret < 0)
-                    {
-                        con.ConnError("wrong" + sql[i].ToString());
-                        return false;
-                    }
+                    com.ExecuteNonQuery();
                 }
 
                 //提交事务

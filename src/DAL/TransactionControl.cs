@@ -194,12 +194,13 @@ namespace PTLSystems.DAL
         {
             get
             {
-                // Reopening here replaces the connection object but leaves _mySqlTransaction as it
-                // was.
+                // Reopening here replaces the connection object, and a transaction begun on the
+                // closed connection is begun again on the new one.
                 if (_mySqlConnection.State == System.Data.ConnectionState.Closed)
                 {
                     _mySqlConnection = new SqlConnection(_strConnString);
                     _mySqlConnection.Open();
+                    if (_mySqlTransaction != null) _mySqlTransaction = _mySqlConnection.BeginTransaction();
                 }
                 return _mySqlTransaction;
             }
@@ -265,16 +266,15 @@ namespace PTLSystems.DAL
             {
                 if (_myMySqlConnection == null)
                 {
-                    // This getter always uses the MySqlLocConnection string, not the one chosen by
-                    // ServerType.
-                    _myMySqlConnection = new MySqlConnection(_strMySqlConnString);
+                    // This getter uses the string chosen by ServerType, like the other getters.
+                    _myMySqlConnection = new MySqlConnection(_strConnString);
                     _myMySqlConnection.Open();
                 }
                 else
                 {
                     if (_myMySqlConnection.State == System.Data.ConnectionState.Closed)
                     {
-                        _myMySqlConnection = new MySqlConnection(_strMySqlConnString);
+                        _myMySqlConnection = new MySqlConnection(_strConnString);
                         _myMySqlConnection.Open();
                     }
                 }
@@ -291,9 +291,11 @@ namespace PTLSystems.DAL
             {
                 if (_myMySqlConnection.State == System.Data.ConnectionState.Closed)
                 {
-                    // Unlike the getter above, this reopens with the string chosen by ServerType.
+                    // Like the getter above, this reopens with the string chosen by ServerType. A
+                    // transaction begun on the closed connection is begun again on the new one.
                     _myMySqlConnection = new MySqlConnection(_strConnString);
                     _myMySqlConnection.Open();
+                    if (_myMySqlTransaction != null) _myMySqlTransaction = _myMySqlConnection.BeginTransaction();
                 }
                 return _myMySqlTransaction;
             }
@@ -318,7 +320,7 @@ namespace PTLSystems.DAL
         {
             if (_myMySqlConnection.State == System.Data.ConnectionState.Closed)
             {
-                _myMySqlConnection = new MySqlConnection(_strMySqlConnString);
+                _myMySqlConnection = new MySqlConnection(_strConnString);
                 _myMySqlConnection.Open();
             }
             _myMySqlTransaction = _myMySqlConnection.BeginTransaction();

@@ -285,7 +285,10 @@ namespace SqlServer
                         }
                         while (reader.NextResult()) { }
                         reply.Write(result.ToArray(), 0, (int)result.Length);
-                        Done(reply, 0x10, count < 0 ? 0 : count, select);
+                        // Like SQL Server, only SELECT, INSERT, UPDATE and DELETE report a row
+                        // count (DONE_COUNT); DDL reports none, which the client gives as -1.
+                        bool counted = select || Regex.IsMatch(translated, @"^\s*(insert|update|delete)\b", RegexOptions.IgnoreCase);
+                        Done(reply, (ushort)(counted ? 0x10 : 0), count < 0 ? 0 : count, select);
                     }
                 }
             }

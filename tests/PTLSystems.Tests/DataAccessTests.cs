@@ -28,6 +28,10 @@ namespace PTLSystems.Tests
             Assert.True(db.InsertAllSql(new[] { "insert into workinginfo(orderid) values('T1')", "insert into workinginfo(orderid) values('T2')" }));
             Assert.Equal(2, db.Getsql("select orderid from workinginfo order by orderid").Rows.Count);
             Assert.Equal(2, db.DeleteSql("delete workinginfo where orderid like 'T%'"));
+
+            // DDL reports no row count (-1), which is no failure.
+            Assert.True(db.UpdateAllSql(new[] { "create table dal_ddl (id varchar(10))", "insert into dal_ddl values('a')" }));
+            Assert.True(db.InsertAllSql(new[] { "insert into dal_ddl values('b')", "drop table dal_ddl" }));
         }
 
         [Fact]
@@ -59,6 +63,9 @@ namespace PTLSystems.Tests
             Assert.Equal("5", db.GetFirstData("select qty from dal_test where id = 'a'"));
             Assert.True(db.InsertAllSql(new[] { "insert into dal_test values('c', 3)", "insert into dal_test values('d', 4)" }));
             Assert.Equal("3", db.GetFirstData("select count(*) from dal_test"));
+
+            // Each server type connects to its own database.
+            Assert.Equal("ptlmid", new OprationMySqlDAL("MidMysql").GetFirstData("select database()"));
         }
 
         [Fact]

@@ -106,9 +106,11 @@ namespace PTLSystems.Tests
             Start();
             control.BeganWork("M1");
 
-            // Job 3: the badge assigns the operator and is echoed.
+            // Job 3: the badge assigns the operator, with the area BeganWork restores, and is
+            // echoed.
             Badge("Y001");
             WaitFor(() => Value("select block from users where id = 'Y001'") == "1", "operator assigned");
+            Assert.Equal("A", Value("select area from users where id = 'Y001'"));
             WaitFor(() => Shown("1", 10) == "00Y001", "badge echoed");
 
             // Job 4: the box lights its lines, the way light, and closes the scanner.
@@ -163,6 +165,21 @@ namespace PTLSystems.Tests
             WaitFor(() => Shown("1", 10) == "EEEEEE", "error pattern on the block display");
             Assert.Equal("0", Value("select count(*) from OrdersQueue"));
             Assert.Null(Shown("1", 1));
+        }
+
+        [Fact]
+        public void Job4_BoxAlreadyQueued_LightsNothingAndLeavesBlockFree()
+        {
+            Start();
+            Db.InsertSql("insert into OrdersQueue(orderid, boxcode, TaskArea, TaskBlock, state, Sort) values('O1', 'B0001', 'A', '1', '1', '0000')");
+            Badge("Y001");
+            Gate("1").Scan(30, "B0001");
+            Settle();
+            Assert.Null(Shown("1", 1));
+
+            Db.DeleteSql("delete from OrdersQueue");
+            Gate("1").Scan(30, "B0001");
+            WaitFor(() => Shown("1", 1) == "A1", "box lit once the queue is free");
         }
 
         [Fact]

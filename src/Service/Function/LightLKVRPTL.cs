@@ -237,7 +237,7 @@ namespace PTLSystems.Service.Function
 						    " gateid:" + _gateid.PadLeft(2,' ') +
 						    " type:" + _type +
 						    " lightOffOn:" + _lightOffOn +
-						    " data:" + _quantities.ToString().PadLeft(6,' ') +
+						    " data:" + _quantities[0].ToString().PadLeft(6,' ') +
 						    " skuInfo:" + _skuInfo[0].ToString()+
 						    " nameInfo:" + _nameInfo[0].ToString());							
                     }

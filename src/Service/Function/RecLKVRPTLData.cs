@@ -69,8 +69,8 @@ namespace PTLSystems.Service.Function
                     switch (_addresstype) //获得灯架类型
                     {
                         case "0": //小车灯带设备类型
-                            // Each module must be added before Start, because the start and
-                            // callback wiring comes after this loop.
+                            // Each module must be added before Start, because the callback
+                            // wiring and the start come after this loop.
                             xGate.Add600U(_address, _BusIndex, ComposerSDK.PTL600UType.P1102); 
                             if (_ligthOffOn == "1")//扫描模式
                             {
@@ -106,12 +106,12 @@ namespace PTLSystems.Service.Function
                             break;
                     }
                 }
-                xGate.Start();
                 //事件callback
                 xGate.PickedInforCallback += new ComposerSDK.XGate.PickedInforCallbackHandler(this.XGate_PickedInforCallback);
                 xGate.PTL600UPressedCallback += new ComposerSDK.XGate.PTL600UPressedCallbackHandler(this.XGate_PTL600UPressedCallback);
                 xGate.ScannedCodeCallback += new ComposerSDK.XGate.ScannedCodeCallbackHandler(this.XGate_ScannedCodeCallback);
                 xGate.DeviceErrorCallback += new ComposerSDK.XGate.DeviceErrorCallbackHandler(this.XGate_DeviceErrorCallback);
+                xGate.Start();
                 // Hashtable.Add throws on a duplicate id, but the gateway has already been started
                 // by then; that exception lands in the catch and the method returns false.
                 dtcontrol.Add(id, xGate);//添加集合

@@ -687,17 +687,17 @@ namespace PTLSystems.Service.Main
                     worklistrow["block"] = addressStorage.Block;
                     WorkUser.Rows.Add(worklistrow);
                     // ReadUserInfo is used here to run an update, and its result is not checked.
-                    sql = "update users set block = '" + SqlValue(addressStorage.Block) + "' where id = '" + SqlValue(rec.Scandata) + "'";
+                    sql = "update users set block = '" + SqlValue(addressStorage.Block) + "', area = '" + SqlValue(addressStorage.Area) + "' where id = '" + SqlValue(rec.Scandata) + "'";
                     userinfo.ReadUserInfo(sql);
                 }
                 else
                 {
                     userrow[0]["user"] = rec.Scandata;
                     // The block is first cleared from every user so that only one user in the
-                    // database holds it. Then the scanning user is set to it.
+                    // database holds it. Then the scanning user is set to it, with its area.
                     sql = "update users set block = null where block = '" + SqlValue(addressStorage.Block) + "'";
                     userinfo.ReadUserInfo(sql);
-                    sql = "update users set block = '" + SqlValue(addressStorage.Block) + "' where id = '" + SqlValue(rec.Scandata) + "'";
+                    sql = "update users set block = '" + SqlValue(addressStorage.Block) + "', area = '" + SqlValue(addressStorage.Area) + "' where id = '" + SqlValue(rec.Scandata) + "'";
                     userinfo.ReadUserInfo(sql);
                 }
                 // The badge scan is echoed on the block's type '2' display.
@@ -942,12 +942,10 @@ namespace PTLSystems.Service.Main
             OrderDetailInfo orderdetailInfo = new OrderDetailInfo(servertype, oprationDAL);
             // Orders are read in priority order. Only whether any exist is checked before the area
             // "01" work row is added.
-            sql = "select distinct  orderid,prino from orders o, addressstorage ad where o.state = '0' and o.tolocation = ad.location  and ad.block = '" + SqlValue(block) + "' order by  prino";
+            sql = "select distinct  orderid,shopid,prino from orders o, addressstorage ad where o.state = '0' and o.tolocation = ad.location  and ad.block = '" + SqlValue(block) + "' order by  prino";
             DataTable ordertable = orderdetailInfo.ReadOrderDatatable(sql);
             if (ordertable != null && ordertable.Rows.Count > 0)
             {
-                // shopid is read from a result that selects only orderid and prino, so this column
-                // lookup depends on what the query returns.
                 string shopid = ordertable.Rows[0]["shopid"].ToString();
                 AddressStorage addressStorage = new AddressStorage();
                 addressStorage.Block = block;
@@ -1023,11 +1021,14 @@ namespace PTLSystems.Service.Main
             OrderDetailInfo orderdetailInfo = new OrderDetailInfo(servertype, oprationDAL);
             sql = " select * from OrdersQueue where boxcode = '" + SqlValue(boxcode) + "' and taskblock = '" + SqlValue(block) + "'";
             // If OrdersQueue already holds this box for the block, the queue row is not written
-            // again. The in-memory WorkList row added above stays, and false is returned.
-            if (orderdetailInfo.GetFirstSql(sql) != string.Empty) return false;
+            // again. Then, as when the insert fails, the in-memory WorkList row added above is
+            // removed again and false is returned.
+            if (orderdetailInfo.GetFirstSql(sql) != string.Empty) { WorkList.Rows.Remove(worklistrow); return false; }
 
             sql = string.Format(" insert into OrdersQueue(boxcode,taskarea,taskblock,state,Sort) values('{0}','{1}','{2}','{3}','{4}')", SqlValue(boxcode), SqlValue(area), SqlValue(block), "1", sort);
-            return orderdetailInfo.InsertSql(sql);
+            if (orderdetailInfo.InsertSql(sql)) return true;
+            WorkList.Rows.Remove(worklistrow);
+            return false;
         }
 
         private bool Insertnewboxcode(AddressStorage addressStorage, RecData rec)

@@ -23,11 +23,13 @@ namespace PTLSystems.Service.PublicF
             // square. The margins are left 1, right 0, top 1 and bottom 0.
             Rectangle rectangle = new Rectangle(170, 170);
             Document document = new Document(rectangle,1,0,1,0);
+            FileStream stream = null;
             try
             {
                 // The file is written to a fixed folder that must already exist. FileMode.Create
                 // overwrites an earlier PDF with the same batchid.
-                PdfWriter.GetInstance(document, new FileStream("D:\\DAS\\" + batchid+".pdf", FileMode.Create));
+                stream = new FileStream("D:\\DAS\\" + batchid+".pdf", FileMode.Create);
+                PdfWriter.GetInstance(document, stream);
                 document.AddTitle("示例演示有限公司");
                 document.AddSubject("箱号打印");
                 document.AddKeywords("boxcode");
@@ -40,8 +42,8 @@ namespace PTLSystems.Service.PublicF
                 Font fSunText = new Font(bf, 9, Font.BOLD);
                 //初始化条形码字体
                 string word;
-                // The barcode is drawn by a font. The same text is rendered a second time with
-                // this font, so the label prefix is also part of the barcode glyphs.
+                // The barcode is drawn by a font, from the order number alone: the barcode font
+                // has no glyphs for the label prefix.
                 BaseFont baseFont = BaseFont.CreateFont("C:\\Windows\\Fonts\\C39QRTR.TTF", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
                 Font font = new Font(baseFont, 26, Font.NORMAL);
                 foreach(string temp in printinfo)
@@ -51,15 +53,16 @@ namespace PTLSystems.Service.PublicF
                     document.NewPage();
                     word = "订单号：" + temp;
                     document.Add(new Paragraph(word, fSunText));
-                    Paragraph paragraph = new Paragraph(word, font);
+                    Paragraph paragraph = new Paragraph(temp, font);
                     paragraph.Leading = 22;
                     document.Add(paragraph);
                 }
             }
             catch (Exception e)
             {
-                // Rethrowing here skips Close and Process.Start, so on failure the document and
-                // file stream are not closed by this method.
+                // Rethrowing here skips Close and Process.Start, so on failure only the file stream
+                // is closed, which leaves the file unlocked.
+                if (stream != null) stream.Close();
                 throw e;
             }
             document.Close();

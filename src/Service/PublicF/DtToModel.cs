@@ -33,9 +33,8 @@ namespace PTLSystems.Service.PublicF
                             {
                                 // Values are copied as text, so the target column's type must
                                 // accept a conversion from string, for example "3" into an int
-                                // column. DBNull becomes an empty string, and an empty string in a
-                                // non-string column throws.
-                                tempRow[tempC.ColumnName] = tempDR[tempC.ColumnName].ToString();
+                                // column. DBNull stays DBNull, which every column type accepts.
+                                tempRow[tempC.ColumnName] = tempDR.IsNull(tempC.ColumnName) ? (object)DBNull.Value : tempDR[tempC.ColumnName].ToString();
                             }
                         }
                         TsDatattable.Rows.Add(tempRow);

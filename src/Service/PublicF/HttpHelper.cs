@@ -117,6 +117,9 @@ namespace PTLSystems.Service.PublicF
             }
             finally
             {
+                // Closing the response also closes its stream, so a failed read holds no
+                // connection.
+                if (webResponse != null) webResponse.Close();
                 httpRequest = null;
                 webResponse = null;
             }
