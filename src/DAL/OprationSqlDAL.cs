@@ -148,11 +148,16 @@ namespace PTLSystems.DAL
                 for (int i = 0; i < sql.Length; i++)
                 {
                     // Statements run in array order on one command; an empty array commits an
-                    // empty transaction and returns true. A count of -1 only means that the
-                    // statement reports no row count, as DDL does; a failing statement throws and
-                    // the batch is rolled back.
+                    // empty transaction and returns true. A count of -1 also comes from a
+                    // statement that reports no row count, such as DDL, so it is a failure only
+                    // when the statement rolled the transaction back as well.
                     com.CommandText = sql[i];
-                    com.ExecuteNonQuery();
+                    int ret = com.ExecuteNonQuery();
+                    if (ret < 0 && com.Transaction.Connection == null)
+                    {
+                        con.ConnError("wrong" + sql[i].ToString());
+                        return false;
+                    }
                 }
 
                 //提交事务
@@ -228,9 +233,14 @@ namespace PTLSystems.DAL
                 for (int i = 0; i < sql.Length; i++)
                 {
                     // Same order rule as UpdateAllSql: statements run in array order inside one
-                    // transaction, and a count of -1 is no failure.
+                    // transaction, and a count of -1 fails only with the transaction rolled back.
                     com.CommandText = sql[i];
-                    com.ExecuteNonQuery();
+                    int ret = com.ExecuteNonQuery();
+                    if (ret < 0 && com.Transaction.Connection == null)
+                    {
+                        con.ConnError("wrong" + sql[i].ToString());
+                        return false;
+                    }
                 }
 
                 //提交事务
