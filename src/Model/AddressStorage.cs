@@ -190,7 +190,7 @@ namespace PTLSystems.Model
         public enum LightFlag
         {
             TurnOff = 0,
-            ReadOnAlways = 32,          //R
+            RedOnAlways = 32,           //R
             RedOnQuickFlash = 33,       //RF
             GreenOnAlways = 64,         //G
             GreenOnQuickFlash = 65,     //GF

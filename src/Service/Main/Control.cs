@@ -701,7 +701,7 @@ namespace PTLSystems.Service.Main
                     userinfo.ReadUserInfo(sql);
                 }
                 // The badge scan is echoed on the block's type '2' display.
-                ShowInfo(addressStorage, rec, "3", 128);
+                ShowInfo(addressStorage, rec, "3", (byte)AddressStorage.LightFlag.YellowOnAlways);
             }
             else if (WorkList.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "'").Length == 0 && WorkUser.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "'").Length != 0)
             {
@@ -718,7 +718,7 @@ namespace PTLSystems.Service.Main
                     // An unknown box code is replaced with "EEEEEE" so that the block display
                     // shows an error pattern instead of the code.
                     rec.Scandata = "EEEEEE";
-                    ShowInfo(addressStorage, rec, "3", 96);
+                    ShowInfo(addressStorage, rec, "3", (byte)AddressStorage.LightFlag.BlueOnAlways);
                 }
                 else
                 {
@@ -749,7 +749,7 @@ namespace PTLSystems.Service.Main
 
                 RecData rec = new RecData();
                 rec.Scandata = string.Empty;
-                ShowInfo(addressstorage, rec, "3", 32);
+                ShowInfo(addressstorage, rec, "3", (byte)AddressStorage.LightFlag.RedOnAlways);
             }
         }
         //有订单完成
@@ -1207,7 +1207,7 @@ namespace PTLSystems.Service.Main
                 CreatLightAddressInfo(row, "2", out stroagelist);
                 CreatAddressLightInfo(Nameinfo, Descriptioninfo, Unitinfo, Directioninfo, Skuinfo, Quantities, out chineseinfolist, 0, 0, false, 0);
                 LightArea Lightarea = new LightArea();
-                chineseinfolist[0].LightFlag = 64;
+                chineseinfolist[0].LightFlag = (byte)AddressStorage.LightFlag.GreenOnAlways;
                 Lightarea.LightWork(chineseinfolist, stroagelist);
             }
         }
@@ -1230,7 +1230,7 @@ namespace PTLSystems.Service.Main
                 CreatLightAddressInfo(row, addressStorage.LigthOffOn, out stroagelist);
                 CreatAddressLightInfo(Nameinfo, Descriptioninfo, Unitinfo, Directioninfo, Skuinfo, Quantities, out chineseinfolist, 0, 0, false, 0);
                 LightArea Lightarea = new LightArea();
-                chineseinfolist[0].LightFlag = 64;
+                chineseinfolist[0].LightFlag = (byte)AddressStorage.LightFlag.GreenOnAlways;
                 // Addresstype '1' way lights use LightWork. All other types use the signal-only
                 // call.
                 if (row["addresstype"].ToString() == "1")
@@ -1272,7 +1272,7 @@ namespace PTLSystems.Service.Main
                 CreatLightAddressInfo(row, lightOffOn, out stroagelist);
                 CreatAddressLightInfo(Nameinfo, Descriptioninfo, Unitinfo, Directioninfo, Skuinfo, Quantities, out chineseinfolist, 0, 0, false, 0);
                 LightArea Lightarea = new LightArea();
-                chineseinfolist[0].LightFlag = 64;
+                chineseinfolist[0].LightFlag = (byte)AddressStorage.LightFlag.GreenOnAlways;
                 Lightarea.OpenBarCodeScan(chineseinfolist, stroagelist);
             }
         }
@@ -1325,7 +1325,7 @@ namespace PTLSystems.Service.Main
                 {
                     sql = "delete OrdersQueue  where boxcode = '" + SqlValue(boxcode) + "' and taskblock = '" + SqlValue(addressStorage.Block) + "'";
                     orderdetailInfo.DeleteSql(sql);
-                    ShowFinish(addressStorage, "0", 32);
+                    ShowFinish(addressStorage, "0", (byte)AddressStorage.LightFlag.RedOnAlways);
                     WorkList.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "' and boxcode ='" + boxcode + "'")[0]["state"] = "3";
                 }
             }
@@ -1365,7 +1365,7 @@ namespace PTLSystems.Service.Main
             addressStorage.Area = area;
             RecData rec = new RecData();
             rec.Scandata = shopid;
-            ShowInfo(addressStorage, rec, "1", 32);
+            ShowInfo(addressStorage, rec, "1", (byte)AddressStorage.LightFlag.RedOnAlways);
             // The first row for this shop is moved to '1'. A shopid holding a quote would break
             // this filter.
             WorkList.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "' and shopid = '" + shopid + "'")[0]["state"] = "1";
@@ -1397,7 +1397,7 @@ namespace PTLSystems.Service.Main
                 if (!FindWorkInfoByOrderid(addressStorage, shopid, boxcode))
                 {
                     WorkList.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "' and boxcode = '" + boxcode + "'")[0]["state"] = "3";
-                    ShowFinish(addressStorage, "EEEEEE", 96);
+                    ShowFinish(addressStorage, "EEEEEE", (byte)AddressStorage.LightFlag.BlueOnAlways);
                     return;
                 }
 
@@ -1424,7 +1424,7 @@ namespace PTLSystems.Service.Main
                     chineseinfo.NameInfo = new List<string> { showlocation };
                     chineseinfo.SkuInfo = new List<string> { showlocation };
                     chineseinfo.Quantities = new List<int> { quantity };
-                    chineseinfo.LightFlag = 64;
+                    chineseinfo.LightFlag = (byte)AddressStorage.LightFlag.GreenOnAlways;
                     chineseinfolist.Add(chineseinfo);
                     ShowLocationWork(locationaddress, chineseinfolist);
 
@@ -1452,7 +1452,7 @@ namespace PTLSystems.Service.Main
 
                 RecData rec = new RecData();
                 rec.Scandata = boxcode;
-                ShowInfo(addressStorage, rec, "3", 96);
+                ShowInfo(addressStorage, rec, "3", (byte)AddressStorage.LightFlag.BlueOnAlways);
             }
             catch (Exception e)
             {
@@ -1469,7 +1469,7 @@ namespace PTLSystems.Service.Main
                 AddressStorage addressStorage = new AddressStorage();
                 addressStorage.Area = area;
                 addressStorage.Block = block;
-                ShowFinish(addressStorage, "    Go", 64);
+                ShowFinish(addressStorage, "    Go", (byte)AddressStorage.LightFlag.GreenOnAlways);
                 return;
             }
 
@@ -1489,7 +1489,7 @@ namespace PTLSystems.Service.Main
                 chineseinfo.NameInfo = new List<string> { showinfo };
                 chineseinfo.SkuInfo = new List<string> { showinfo };
                 chineseinfo.Quantities = new List<int> { quantity };
-                chineseinfo.LightFlag = 64;
+                chineseinfo.LightFlag = (byte)AddressStorage.LightFlag.GreenOnAlways;
                 chineseinfolist.Add(chineseinfo);
                 ShowLocationWork(locationaddress, chineseinfolist);
             }
@@ -1557,7 +1557,7 @@ namespace PTLSystems.Service.Main
 
                         CreatAddressLightInfo(Nameinfo, Descriptioninfo, Unitinfo, Directioninfo, Skuinfo, Quantities, out chineseinfolist, 0, 0, false, 0);
                         LightArea Lightarea = new LightArea();
-                        chineseinfolist[0].LightFlag = 32;
+                        chineseinfolist[0].LightFlag = (byte)AddressStorage.LightFlag.RedOnAlways;
                         Lightarea.LightWork(chineseinfolist, stroagelist);
                         DataRow testRow = CheckTb.NewRow();
                         testRow["address"] = dr["address"].ToString();
