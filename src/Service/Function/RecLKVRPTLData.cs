@@ -18,7 +18,7 @@ namespace PTLSystems.Service.Function
         public List<Model.RecData> _recDataL = Control.recL;//全局的
         private ConcurrentBag<Model.RecData> _recCB = Control.recLCB;
         private ConcurrentQueue<Model.RecData> _recCQ = Control.recLCQ;
-        private DataTable _redDT = Control.recDt;
+        private DataTable _recDT = Control.recDt;
         public  List<Model.RecData> temprec = new List<Model.RecData>();
         private Hashtable dtcontrol = Control.Hashcontrol;
         private byte _lightFlag = 0;
@@ -235,7 +235,7 @@ namespace PTLSystems.Service.Function
             try
             {
                 // The shared lock serializes enqueueing with other users of Control.lockobj.
-                lock (ojb)
+                lock (lockobj)
                 {
                     Model.RecData temp = new Model.RecData();
                     temp.Address = PTLDevice.Address.ToString();
@@ -278,7 +278,7 @@ namespace PTLSystems.Service.Function
                 Service.PublicF.WriteLog.writeLog("\\log\\", "Rec_Data_Wrong", "Rec_Data_FromOBSAREL41 IP:" + xgate.IPAddress.PadLeft(15, ' ') + " Address:" + PTLDevice.Address.ToString().PadLeft(3, ' ') + " WrongInfo:" + ee.Message);
             }
         }
-        private static Object ojb = Control.lockobj;
+        private static Object lockobj = Control.lockobj;
         /// <summary>
         /// 返回数据给前端控制程序
         /// </summary>

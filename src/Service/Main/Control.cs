@@ -141,26 +141,26 @@ namespace PTLSystems.Service.Main
                                 foreach (DataRow dr in blocktableinfo.Rows)
                                 {
                                     DataRow[] row = areatableinfo.Select("block = '" + dr["block"].ToString() + "'");
-                                    foreach (DataRow orth in row)
+                                    foreach (DataRow arearow in row)
                                     {
-                                        DataRow[] worklistrows = WorkList.Select("block = '" + orth["block"].ToString() + "' and area = '" + orth["area"].ToString() + "'", "index");
+                                        DataRow[] worklistrows = WorkList.Select("block = '" + arearow["block"].ToString() + "' and area = '" + arearow["area"].ToString() + "'", "index");
                                         if (worklistrows.Length == 0)
                                         {
                                             // An empty area "01" asks the database for the next
                                             // open order in that block. Other empty areas are
                                             // skipped.
-                                            if (orth["area"].ToString() == "01")
+                                            if (arearow["area"].ToString() == "01")
                                             {
-                                                FindWorkByAuto(orth["block"].ToString());
+                                                FindWorkByAuto(arearow["block"].ToString());
                                             }
                                             continue;
                                         }
-                                        DataRow[] numtemp = WorkList.Select("block = '" + orth["block"].ToString() + "' and area = '" + orth["area"].ToString() + "' and state in('1','2','3')", "index");
+                                        DataRow[] activerows = WorkList.Select("block = '" + arearow["block"].ToString() + "' and area = '" + arearow["area"].ToString() + "' and state in('1','2','3')", "index");
                                         // States '1', '2' and '3' mean the area already has an
                                         // order in progress, so no new one is started.
-                                        if (numtemp.Length != 0) continue;
+                                        if (activerows.Length != 0) continue;
 
-                                        DataRow[] tablerow = WorkList.Select("block = '" + orth["block"].ToString() + "' and area = '" + orth["area"].ToString() + "' and state ='0'", "index");
+                                        DataRow[] tablerow = WorkList.Select("block = '" + arearow["block"].ToString() + "' and area = '" + arearow["area"].ToString() + "' and state ='0'", "index");
                                         if (tablerow.Length != 0)
                                         {
                                             // The waiting row with the lowest "index" is started
@@ -537,8 +537,8 @@ namespace PTLSystems.Service.Main
                 }
                 string json = JsonHelper.SerializeObject(result);
                 WriteLog.writeLog("\\log\\", "InterFace", json);
-                string httpje = HttpHelper.HttpPost(URL, json);
-                HttpResultModel resultinfo = JsonHelper.DeserializeObject<HttpResultModel>(httpje);
+                string responsejson = HttpHelper.HttpPost(URL, json);
+                HttpResultModel resultinfo = JsonHelper.DeserializeObject<HttpResultModel>(responsejson);
 
                 // Only a reply whose Result is "0" counts as success. Any HTTP or JSON error is
                 // logged and returns false.
@@ -681,11 +681,11 @@ namespace PTLSystems.Service.Main
                 UserInfo userinfo = new UserInfo(servertype, oprationDAL);
                 if (userrow.Length == 0)
                 {
-                    DataRow worklistrow = WorkUser.NewRow();
-                    worklistrow["user"] = rec.Scandata;
-                    worklistrow["area"] = addressStorage.Area;
-                    worklistrow["block"] = addressStorage.Block;
-                    WorkUser.Rows.Add(worklistrow);
+                    DataRow newuserrow = WorkUser.NewRow();
+                    newuserrow["user"] = rec.Scandata;
+                    newuserrow["area"] = addressStorage.Area;
+                    newuserrow["block"] = addressStorage.Block;
+                    WorkUser.Rows.Add(newuserrow);
                     // ReadUserInfo is used here to run an update, and its result is not checked.
                     sql = "update users set block = '" + SqlValue(addressStorage.Block) + "', area = '" + SqlValue(addressStorage.Area) + "' where id = '" + SqlValue(rec.Scandata) + "'";
                     userinfo.ReadUserInfo(sql);
