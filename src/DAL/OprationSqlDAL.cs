@@ -106,8 +106,7 @@ namespace PTLSystems.DAL
                 com.Connection = con.MySqlConnection;
                 // SqlClient also returns -1 for statements that report no row count, so -1 here
                 // can mean either that or a caught error.
-                Int32 result = com.ExecuteNonQuery();
-                return result;
+                return com.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -191,13 +190,11 @@ namespace PTLSystems.DAL
             TransactionControl con = new TransactionControl(_ServerType);
 
             SqlCommand com = new SqlCommand(sql);
-            int result = 0;
             try
             {
                 com.CommandType = CommandType.Text;
                 com.Connection = con.MySqlConnection;
-                result = com.ExecuteNonQuery();
-                return result;
+                return com.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -271,14 +268,12 @@ namespace PTLSystems.DAL
         {
             TransactionControl con = new TransactionControl(_ServerType);
             SqlCommand com = new SqlCommand(sql);
-            Int64 result = 0;
             try
             {
                 com.CommandType = CommandType.Text;
                 com.Connection = con.MySqlConnection;
                 // The int row count is widened to Int64; -1 is reserved for a caught error.
-                result = com.ExecuteNonQuery();
-                return result;
+                return com.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -346,7 +341,7 @@ namespace PTLSystems.DAL
                     // Inputs are added first, so output i sits at index inputname.Length + i; with
                     // 3 inputs the first output is at index 3. The loop runs over outputdata, so
                     // it must not be longer than outputname.
-                    outputdata[i] = (String)adapter.SelectCommand.Parameters[i + inputname.Length].Value.ToString();
+                    outputdata[i] = adapter.SelectCommand.Parameters[i + inputname.Length].Value.ToString();
                 }
                 return true;
 

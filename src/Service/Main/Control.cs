@@ -375,14 +375,12 @@ namespace PTLSystems.Service.Main
                     List<int> Directioninfo = new List<int>();
                     List<string> Skuinfo = new List<string>();
                     List<int> Quantities = new List<int>();
-                    string Nameinfo1 = string.Empty;
-                    int directioninfo1 = 0;
-                    Nameinfo.Add(Nameinfo1);
-                    Descriptioninfo.Add(Nameinfo1);
-                    Unitinfo.Add(Nameinfo1);
-                    Directioninfo.Add(directioninfo1);
-                    Skuinfo.Add(Nameinfo1);
-                    Quantities.Add(directioninfo1);
+                    Nameinfo.Add(string.Empty);
+                    Descriptioninfo.Add(string.Empty);
+                    Unitinfo.Add(string.Empty);
+                    Directioninfo.Add(0);
+                    Skuinfo.Add(string.Empty);
+                    Quantities.Add(0);
 
                     List<AddressStorage> stroagelist = new List<AddressStorage>();
                     List<ChineseInfo> chineseinfolist = new List<ChineseInfo>();
@@ -514,7 +512,6 @@ namespace PTLSystems.Service.Main
         {
             try
             {
-                string URL = _URL;
                 HttpCheckModel result = new HttpCheckModel();
                 // An empty check table reports "true" with no details. Otherwise every remaining
                 // row is listed with its address and controller IP.
@@ -537,7 +534,7 @@ namespace PTLSystems.Service.Main
                 }
                 string json = JsonHelper.SerializeObject(result);
                 WriteLog.writeLog("\\log\\", "InterFace", json);
-                string responsejson = HttpHelper.HttpPost(URL, json);
+                string responsejson = HttpHelper.HttpPost(_URL, json);
                 HttpResultModel resultinfo = JsonHelper.DeserializeObject<HttpResultModel>(responsejson);
 
                 // Only a reply whose Result is "0" counts as success. Any HTTP or JSON error is
@@ -705,9 +702,6 @@ namespace PTLSystems.Service.Main
             }
             else if (WorkList.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "'").Length == 0 && WorkUser.Select("area = '" + addressStorage.Area + "' and block = '" + addressStorage.Block + "'").Length != 0)
             {
-
-                string shopid = string.Empty;
-
                 // A nine-character scan is cut to its first eight characters before the order
                 // lookup. Scans of any other length are used unchanged.
                 if (rec.Scandata.Length == 9) rec.Scandata = rec.Scandata.Substring(0, 8);
@@ -1528,7 +1522,6 @@ namespace PTLSystems.Service.Main
                 DataTable dt = addressinfo.ReadAddressDatatable("select distinct address,bkaddress,ControlID,type, '' as location,''as shelfid,''as area,''as block , '' as way,''as layer,'' as slist,addresstype,'1' as state  from Addressstorage where type in ('1','2') and addresstype < '6' order by controlid");
                 if (dt != null)
                 {
-                    CheckTb = new DataTable();
                     CheckTb = creatDataTable.CreatWorkAddress();
                     foreach(DataRow dr in dt.Rows)
                     {
@@ -1541,17 +1534,14 @@ namespace PTLSystems.Service.Main
                         List<int> Directioninfo = new List<int>();
                         List<string> Skuinfo = new List<string>();
                         List<int> Quantities = new List<int>();
-                        string Nameinfo1 = string.Empty;
-                        int directioninfo1 = 0;
-                        string tempcolor = "";
                         // Each tested display shows "8888". Every row enters CheckTb in state '1'
                         // until it is pressed.
                         Nameinfo.Add("8888");
-                        Descriptioninfo.Add(Nameinfo1);
-                        Unitinfo.Add(Nameinfo1);
-                        Directioninfo.Add(directioninfo1);
-                        Skuinfo.Add(tempcolor);
-                        Quantities.Add(directioninfo1);
+                        Descriptioninfo.Add(string.Empty);
+                        Unitinfo.Add(string.Empty);
+                        Directioninfo.Add(0);
+                        Skuinfo.Add(string.Empty);
+                        Quantities.Add(0);
 
                         CreatLightAddressInfo(dr, "1", out stroagelist);
 

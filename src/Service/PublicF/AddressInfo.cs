@@ -36,9 +36,9 @@ namespace PTLSystems.Service.PublicF
         public bool UpdateSql(string sql)
         {
             try
-            {     var a = _oprationDAL.UpdateSql(sql);
+            {
                 // Zero affected rows still counts as success; only a negative count returns false.
-                return a >= 0;
+                return _oprationDAL.UpdateSql(sql) >= 0;
             }
             catch (Exception ex)
             {
@@ -52,9 +52,8 @@ namespace PTLSystems.Service.PublicF
         {
             try
             {
-                var dataTable = _oprationDAL.Getsql(sql);
                 // Unlike ReadAddressDatatable, an empty table is returned as is.
-                return dataTable;
+                return _oprationDAL.Getsql(sql);
             }
             catch (Exception ex)
             {

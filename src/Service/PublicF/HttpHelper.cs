@@ -120,8 +120,6 @@ namespace PTLSystems.Service.PublicF
                 // Closing the response also closes its stream, so a failed read holds no
                 // connection.
                 if (webResponse != null) webResponse.Close();
-                httpRequest = null;
-                webResponse = null;
             }
             return responseText;
         }

@@ -39,8 +39,7 @@ namespace PTLSystems.Service.PublicF
             {
                 // A null result, as with the input "null", is passed through. Only a thrown error
                 // turns into a new T().
-                T t = JsonConvert.DeserializeObject<T>(str);
-                return t;
+                return JsonConvert.DeserializeObject<T>(str);
             }
             catch (Exception)
             {
@@ -61,8 +60,7 @@ namespace PTLSystems.Service.PublicF
             {
                 // Returns Json.NET's untyped result for the input. Null or empty input may give
                 // null.
-                object t = JsonConvert.DeserializeObject(str);
-                return t;
+                return JsonConvert.DeserializeObject(str);
             }
             catch (Exception)
             {
